@@ -70,10 +70,14 @@ public class ArrayExtensionsTests
         var first = new[] { 1, 2, 3 };
         var second = new[] { 3, 4 };
         Assert.Equal(new[] { 1, 2, 3, 3, 4 }, first.Concat(second));
-        Assert.Equal(new[] { 1, 2, 4 }, first.Except(second));
+        Assert.Equal(new[] { 1, 2 }, first.Except(second));
         Assert.Equal(new[] { 3 }, first.Intersect(second));
         Assert.Equal(new[] { 1, 2, 3, 4 }, first.Union(second));
         Assert.Equal(new[] { 1, 2, 3 }, first);
+        var words = new[] { null, "a" };
+        Assert.Equal(new string[] { null }, words.Except(new[] { "a" }));
+        Assert.Equal(new string[] { null }, words.Intersect(new string[] { null }));
+        Assert.Equal(new[] { null, "a", "b" }, words.Union(new[] { "b" }));
     }
 
     [Fact]
@@ -82,7 +86,7 @@ public class ArrayExtensionsTests
         Func<string, string, bool> ignoreCase = (left, right) => string.Equals(left, right, StringComparison.OrdinalIgnoreCase);
         var first = new[] { "a", "b" };
         var second = new[] { "B", "c" };
-        Assert.Equal(new[] { "a", "c" }, first.Except(second, ignoreCase));
+        Assert.Equal(new[] { "a" }, first.Except(second, ignoreCase));
         Assert.Equal(new[] { "b" }, first.Intersect(second, ignoreCase));
         Assert.Equal(new[] { "a", "b", "c" }, first.Union(second, ignoreCase));
     }

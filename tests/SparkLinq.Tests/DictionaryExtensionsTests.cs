@@ -30,6 +30,10 @@ public class DictionaryExtensionsTests
         string name;
         Assert.True(ages.TryGetKey(45, out name));
         Assert.Equal("Cy", name);
+        var nicknames = new Dictionary<string, string> { { "Ann", null }, { "Bob", "Bobby" } };
+        Assert.Equal("Bob", nicknames.GetKey("Bobby"));
+        Assert.True(nicknames.TryGetKey("Bobby", out name));
+        Assert.Equal("Bob", name);
     }
 
     [Fact]

@@ -70,6 +70,9 @@ public class ListExtensionsTests
         Assert.Equal(new List<int> { 1, 3, 4 }, first.Except(new List<int> { 2 }));
         Assert.Equal(new List<int> { 1, 4 }, new List<int> { 1, 2, 4 }.Intersect(new List<int> { 4, 1 }));
         Assert.Equal(new List<int> { 1, 2, 3 }, new List<int> { 1, 2 }.Union(new List<int> { 2, 3 }));
+        Assert.Equal(new List<string> { null }, new List<string> { null, "a" }.Except(new List<string> { "a" }));
+        Assert.Equal(new List<string> { null }, new List<string> { null, "a" }.Intersect(new List<string> { null }));
+        Assert.Equal(new List<string> { null, "a" }, new List<string> { null }.Union(new List<string> { "a" }));
     }
 
     [Fact]

@@ -113,7 +113,7 @@ namespace SparkLinq
 
 		public static T[] Except<T>(this T[] first, T[] second) where T : IEquatable<T>
 		{
-			return Except(first, second, (left, right) => left.Equals(right));
+			return Except(first, second, (left, right) => System.Collections.Generic.EqualityComparer<T>.Default.Equals(left, right));
 		}
 
 		public static T[] Except<T>(this T[] first, T[] second, Func<T, T, bool> comparer)
@@ -147,30 +147,6 @@ namespace SparkLinq
 				{
 					Array.Resize(ref results, indexResults + 1);
 					results[indexResults] = firstItem;
-					indexResults++;
-				}
-			}
-
-			for (i = 0; i < secondLength; i++)
-			{
-				T secondItem = second[i];
-				bool found = false;
-
-				for (j = 0; j < firstLength; j++)
-				{
-					T firstItem = first[j];
-
-					if (comparer(firstItem, secondItem))
-					{
-						found = true;
-						break;
-					}
-				}
-
-				if (!found)
-				{
-					Array.Resize(ref results, indexResults + 1);
-					results[indexResults] = secondItem;
 					indexResults++;
 				}
 			}
@@ -245,7 +221,7 @@ namespace SparkLinq
 
 		public static T[] Intersect<T>(this T[] first, T[] second) where T : IEquatable<T>
 		{
-			return Intersect(first, second, (left, right) => left.Equals(right));
+			return Intersect(first, second, (left, right) => System.Collections.Generic.EqualityComparer<T>.Default.Equals(left, right));
 		}
 
 		public static T[] Intersect<T>(this T[] first, T[] second, Func<T, T, bool> comparer)
@@ -775,7 +751,7 @@ namespace SparkLinq
 
 		public static T[] Union<T>(this T[] first, T[] second) where T : IEquatable<T>
 		{
-			return Union(first, second, (left, right) => left.Equals(right));
+			return Union(first, second, (left, right) => System.Collections.Generic.EqualityComparer<T>.Default.Equals(left, right));
 		}
 
 		public static T[] Union<T>(this T[] first, T[] second, Func<T, T, bool> comparer)

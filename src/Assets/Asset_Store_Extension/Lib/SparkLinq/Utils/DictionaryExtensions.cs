@@ -210,7 +210,7 @@ namespace SparkLinq
         {
             foreach (var pair in dictionary)
             {
-                if (pair.Value.Equals(value))
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
                 {
                     return pair.Key;
                 }
@@ -411,7 +411,7 @@ namespace SparkLinq
         {
             foreach (var pair in dictionary)
             {
-                if (pair.Value.Equals(value))
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
                 {
                     key = pair.Key;
                     return true;
