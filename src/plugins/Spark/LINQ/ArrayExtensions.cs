@@ -290,20 +290,20 @@ namespace SparkLinq
 				return default(TResult);
 			}
 
-			TResult minimumVal = selector(array[0]);
+			TResult maximumVal = selector(array[0]);
 
 			for (int i = 1; i < count; i++)
 			{
 				TSource item = array[i];
 				TResult currVal = selector(item);
 
-				if (currVal.CompareTo(minimumVal) > 0)
+				if (currVal.CompareTo(maximumVal) > 0)
 				{
-					minimumVal = currVal;
+					maximumVal = currVal;
 				}
 			}
 
-			return minimumVal;
+			return maximumVal;
 		}
 
 		/// <summary>
@@ -317,22 +317,22 @@ namespace SparkLinq
 				return default(TSource);
 			}
 
-			TSource minimumElement = array[0];
-			TResult minimumVal = selector(minimumElement);
+			TSource maximumElement = array[0];
+			TResult maximumVal = selector(maximumElement);
 
 			for (int i = 1; i < count; i++)
 			{
 				TSource item = array[i];
 				TResult currVal = selector(item);
 
-				if (currVal.CompareTo(minimumVal) > 0)
+				if (currVal.CompareTo(maximumVal) > 0)
 				{
-					minimumElement = item;
-					minimumVal = currVal;
+					maximumElement = item;
+					maximumVal = currVal;
 				}
 			}
 
-			return minimumElement;
+			return maximumElement;
 		}
 
 		/// <summary>
